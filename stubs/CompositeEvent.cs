@@ -1,0 +1,18 @@
+// Stand-in for the composite event base, which no registry serves.
+using System;
+using System.Collections.Generic;
+
+namespace Intel.Composite.Interface
+{
+    /// <summary>
+    /// Hands each published payload to every subscriber.
+    /// </summary>
+    public class CompositeEvent<TPayload>
+    {
+        private readonly List<Action<TPayload>> subscribers = new List<Action<TPayload>>();
+
+        public void Subscribe(Action<TPayload> action) => subscribers.Add(action);
+
+        public void Publish(TPayload payload) => subscribers.ForEach(subscriber => subscriber(payload));
+    }
+}

@@ -1,0 +1,25 @@
+// Stand-in for the common base exception, which no registry serves.
+using System;
+using System.Runtime.Serialization;
+
+namespace Intel.DAL.Common.BaseException
+{
+    /// <summary>
+    /// Base of the service's exceptions; each constructor hands on to Exception's.
+    /// </summary>
+    [Serializable]
+    public class ItpIIBaseException : Exception
+    {
+        public ItpIIBaseException(string error) : base(error)
+        {
+        }
+
+        public ItpIIBaseException(string errorMessage, Exception innerException) : base(errorMessage, innerException)
+        {
+        }
+
+        protected ItpIIBaseException(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+        }
+    }
+}
