@@ -9,7 +9,7 @@ namespace Intel.Composite.Interface
     /// </summary>
     public class CompositeEvent<TPayload>
     {
-        private readonly List<Action<TPayload>> subscribers = new List<Action<TPayload>>();
+        private readonly List<Action<TPayload>> subscribers = new();
 
         public void Subscribe(Action<TPayload> action) => subscribers.Add(action);
 

@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 namespace Intel.DAL.Common.BaseException
 {
     /// <summary>
-    /// Base of the service's exceptions; each constructor hands on to Exception's.
+    /// Base of the service's exceptions.
     /// </summary>
     [Serializable]
     public class ItpIIBaseException : Exception
