@@ -12,11 +12,11 @@ namespace Intel.DAL.Services.InternalLogging
     /// </summary>
     public class ServiceInternalLogging(string folder, LoggerArchiveEvent archiveEvent) : IServiceInternalLogging
     {
-        private readonly Dictionary<string, XDocument> files = Directory.GetFiles(folder, "*.config").ToDictionary(path => Path.GetFileName(path), path => XDocument.Load(path));
+        private readonly Dictionary<string, XDocument> files = Read(new(), folder);
 
         private string Configs => Path.Combine(folder, "Configs");
 
-        public void LoadConfig(string configName) => Read(Path.Combine(Configs, configName));
+        public void LoadConfig(string configName) => Read(files, Path.Combine(Configs, configName));
 
         public void SaveConfig(string configName) => Write(Directory.CreateDirectory(Path.Combine(Configs, configName)).FullName);
 
@@ -94,7 +94,7 @@ namespace Intel.DAL.Services.InternalLogging
 
         public void ClearLogFiles() => Array.ForEach(LogFiles(), File.Delete);
 
-        public void Refresh(int millisecondsSinceLastReload) => Read(folder, DateTime.UtcNow.AddMilliseconds(-millisecondsSinceLastReload));
+        public void Refresh(int millisecondsSinceLastReload) => Read(files, folder, DateTime.UtcNow.AddMilliseconds(-millisecondsSinceLastReload));
 
         private XElement Log4net(string fileName) => files[fileName].Descendants("log4net").First();
 
@@ -113,8 +113,11 @@ namespace Intel.DAL.Services.InternalLogging
             return true;
         }
 
-        private void Read(string directory, DateTime sinceUtc = default) => Directory.GetFiles(directory, "*.config").Where(path => File.GetLastWriteTimeUtc(path) >= sinceUtc).ToList()
-            .ForEach(path => files[Path.GetFileName(path)] = XDocument.Load(path));
+        private static Dictionary<string, XDocument> Read(Dictionary<string, XDocument> files, string directory, DateTime sinceUtc = default)
+        {
+            Directory.GetFiles(directory, "*.config").Where(path => File.GetLastWriteTimeUtc(path) >= sinceUtc).ToList().ForEach(path => files[Path.GetFileName(path)] = XDocument.Load(path));
+            return files;
+        }
 
         private void Write(string directory) => files.ToList().ForEach(file => file.Value.Save(Path.Combine(directory, file.Key)));
 

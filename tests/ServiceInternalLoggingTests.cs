@@ -3,7 +3,7 @@ using Intel.DAL.Services.InternalLogging;
 using Xunit;
 
 /// <summary>
-/// Runs the service on a log4net file in a temporary folder.
+/// Runs the service on a log4net file in a new folder.
 /// </summary>
 public class ServiceInternalLoggingTests
 {
