@@ -1,4 +1,4 @@
-// Stand-in for the composite event base, which no registry serves.
+// Stand-in for the composite event base.
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Stand-in for the common base exception, which no registry serves.
+// Stand-in for the common base exception.
 using System;
 using System.Runtime.Serialization;
 
