@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 
@@ -54,7 +55,7 @@ namespace Intel.DAL.Services.InternalLogging
 
         public int GetPort(string fileName, string appenderName) => int.Parse(Get(Appender(fileName, appenderName), "remotePort") ?? "0");
 
-        public bool SetPort(string fileName, string appenderName, int portNum) => portNum is >= 1 and <= 65535 && Set(Appender(fileName, appenderName), "remotePort", portNum.ToString());
+        public bool SetPort(string fileName, string appenderName, int portNum) => portNum is >= 1 and <= IPEndPoint.MaxPort && Set(Appender(fileName, appenderName), "remotePort", portNum.ToString());
 
         public string GetAppenderLogfile(string fileName, string appenderName) => Get(Appender(fileName, appenderName), "file");
 
